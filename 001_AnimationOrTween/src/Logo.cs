@@ -1,0 +1,27 @@
+using UnityEngine;
+
+public class Logo : MonoBehaviour
+{
+    int frame;
+
+    // Use this for initialization
+    void Start()
+    {
+        frame = 0;
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+
+    }
+
+    void FixedUpdate() {
+        frame++; 
+        if (frame > 80) {
+            Application.LoadLevel("Title");
+        }
+    }
+  
+
+}

@@ -1,0 +1,18 @@
+using UnityEngine;
+
+public class MoveCraneBD : MonoBehaviour {
+	
+	float y;
+
+	// Use this for initialization
+	void Start () {
+		// Random height offset between -35 and 0.
+		y = Random.Range(-35f, 0f);
+		Vector3 a = transform.position;
+		a.y = y;
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	}
+}

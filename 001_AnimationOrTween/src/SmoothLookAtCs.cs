@@ -1,0 +1,68 @@
+using UnityEngine;
+
+public class SmoothLookAtCs : MonoBehaviour
+{
+    public Transform target;
+    public float damping;
+    public float minDistance;
+
+    public bool smooth = true;
+    public bool lockX;
+
+    Vector3 b4Euler = Vector3.zero;
+    Color color;
+    Transform thisTransform;
+    float dx;
+
+    void Awake()
+    {
+        thisTransform = transform;
+        dx = thisTransform.localEulerAngles.x;
+    }
+
+    void LateUpdate()
+    {
+        // When the target's x is outside -1..1 the whole update is skipped, so the camera holds
+        // its last rotation.
+        if (target.position.x > 1 || target.position.x < -1)
+            return;
+
+
+        if (target)
+        {
+            if (smooth)
+            {
+                Quaternion rotation = Quaternion.LookRotation(target.position - thisTransform.position);
+                thisTransform.rotation = Quaternion.Slerp(thisTransform.rotation, rotation, Time.deltaTime * damping);
+            }
+            else
+            {
+                // Points the camera's -forward axis at the target.
+                thisTransform.rotation = Quaternion.FromToRotation(-Vector3.forward, (new Vector3(target.position.x, target.position.y, target.position.z) - thisTransform.position).normalized);
+                float distance = Vector3.Distance(target.position, thisTransform.position);
+            }
+        }
+        // Restores the x angle captured in Awake.
+        if (lockX)
+        {
+            b4Euler = thisTransform.localEulerAngles;
+            b4Euler.x = dx;
+            thisTransform.localEulerAngles = b4Euler;
+        }
+        // b4Euler is only refreshed when lockX is set; the final write below overrides the look
+        // rotation either way.
+        float y = b4Euler.y;
+        // Converts to a signed angle, e.g. 350 → -10; negative becomes -20, positive becomes 40,
+        // and exactly 0 is kept.
+        y = y > 180 ? y - 360 : y;
+        if(y < 0)
+        {
+            b4Euler.y = -20;
+        }
+        if(y > 0)
+        {
+            b4Euler.y = 40;
+        }
+        thisTransform.localEulerAngles = b4Euler;
+    }
+}

@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class ThisIsShip : MonoBehaviour
+{
+    public bool onPath;
+    public GameObject ship;
+
+    // Use this for initialization
+    void Start()
+    {
+    }
+
+    void Update()
+    {
+    }
+}

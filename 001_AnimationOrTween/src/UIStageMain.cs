@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class UIStageMain : MonoBehaviour
+{
+    public AudioSource bgm;
+    
+    void Awake()
+    {
+    }
+}
