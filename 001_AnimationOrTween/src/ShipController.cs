@@ -66,7 +66,7 @@ public class ShipController : PlayerController
     }
 	void Update ()
     {
-        PlayerPrefs.GetInt ("Player Score", score_);
+        PlayerPrefs.SetInt ("Player Score", score_);
         if (curLife_ > 0)
         {
             if (joystick.IsFingerDown())
