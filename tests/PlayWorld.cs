@@ -8,10 +8,11 @@ public abstract class PlayWorld : World
         "Damage;Straight", "Damage;Left", "Damage;Right", "Guard", "Guard;Straight", "Guard;Left", "Guard;Right",
         "Avoid;Straight", "Avoid;Left", "Avoid;Right", "Jump", "Die", "Turn;Left", "Turn;Right" };
 
-    protected readonly Transform Prefabs = Obj("Prefabs").transform;
+    protected readonly Transform Prefabs;
 
     protected PlayWorld()
     {
+        Prefabs = Obj("Prefabs").transform;
         Prefabs.gameObject.SetActive(false);
     }
 
