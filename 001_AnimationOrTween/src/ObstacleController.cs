@@ -78,18 +78,18 @@ public class ObstacleController : MonoBehaviour {
 			msg.Add(gameObject);
 		col.SendMessage("GetEvent",msg,SendMessageOptions.DontRequireReceiver);
 		}}
-		// A bullet hitting a ship spawns the explosion, disables both objects and reports KillShip
-		// to the bullet.
+		// A bullet hitting a ship spawns the explosion, reports KillShip to the bullet while it is
+		// still active (messages don't reach inactive objects), and disables both objects.
 		if(col.GetComponent<ThisIsBullet>()){
 			if (type == obstacletype.ship){
 				GameObject exp = Instantiate(explosion) as GameObject;
 				exp.transform.position = transform.position;
-				col.gameObject.SetActive(false);
 				gameObject.SetActive(false);
 				List<object> msg = new List<object>();
 				msg.Add("KillShip");
 				msg.Add(gameObject);
 				col.SendMessage("GetEvent", msg, SendMessageOptions.DontRequireReceiver);
+				col.gameObject.SetActive(false);
 			}
 		}
 		// Trains send cReboundCenter to any collider, whether or not it has a listener.
