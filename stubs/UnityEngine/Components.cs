@@ -42,7 +42,6 @@ namespace UnityEngine
     public class Renderer : Component
     {
         Material materialValue;
-        public bool enabled = true;
         public Material material
         {
             get { return materialValue ?? (materialValue = new Material { name = name }); }
@@ -213,10 +212,9 @@ namespace UnityEngine
     {
         public bool useGravity = true;
         public bool isKinematic;
-        public float mass = 1;
-        public Vector3 velocity;
+        internal Vector3 velocity;
 
-        public void AddForce(Vector3 force) { velocity += force * (Engine.FixedStep / mass); }
+        public void AddForce(Vector3 force) { velocity += force * Engine.FixedStep; }
     }
 
     /// <summary>Moves rigid bodies each fixed step and raises trigger events between overlapping colliders.</summary>
@@ -278,7 +276,6 @@ namespace UnityEngine
 
     public class AnimationState
     {
-        public string name;
         public float speed = 1;
         public float length;
         public AnimationClip clip;
@@ -292,7 +289,7 @@ namespace UnityEngine
 
         public void AddClip(AnimationClip clip, string newName)
         {
-            states[newName] = new AnimationState { name = newName, length = clip.length, clip = clip };
+            states[newName] = new AnimationState { length = clip.length, clip = clip };
         }
 
         public AnimationState this[string name] { get { return states.TryGetValue(name, out AnimationState s) ? s : null; } }
@@ -319,7 +316,6 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public bool mute;
-        public AudioClip clip;
 
         public static void PlayClipAtPoint(AudioClip clip, Vector3 position)
         {
