@@ -42,7 +42,7 @@ namespace UnityEngine
         {
             GameObject source = original is Component c ? c.gameObject : original as GameObject;
             if (source == null) throw new ArgumentException("Instantiate takes a GameObject or a Component");
-            GameObject clone = source.CloneTree(null);
+            GameObject clone = source.CloneTree();
             return original is Component oc ? clone.GetComponents<Component>()[source.components.IndexOf(oc)] : clone;
         }
 
@@ -198,8 +198,8 @@ namespace UnityEngine
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");
         }
 
-        /// <summary>Clones this object and its children with their components and field values.</summary>
-        internal GameObject CloneTree(Transform parent)
+        /// <summary>Clones this object and its children, placed at the root where this object stands in the world.</summary>
+        internal GameObject CloneTree()
         {
             Dictionary<Object, Object> map = new Dictionary<Object, Object>();
             GameObject root = CloneShallow(map);
@@ -207,7 +207,6 @@ namespace UnityEngine
                 if (pair.Key is Component src) Engine.CopyFields(src, (Component)pair.Value, map);
             root.transform.localPosition = transform.position;
             root.transform.localRotation = transform.rotation;
-            root.transform.SetParentRaw(parent);
             root.AwakeTree();
             return root;
         }
