@@ -14,7 +14,7 @@ public class iTween : MonoBehaviour
 
     Kind kind;
     Dictionary<string, object> args;
-    float delay, time = 1f, elapsed, applied;
+    float delay, time = 1f, elapsed, applied, pathLength;
     bool begun, pingPong, forward = true;
     Vector3 start, end;
     List<Vector3> points;
@@ -64,7 +64,8 @@ public class iTween : MonoBehaviour
                 if (args.TryGetValue("path", out object path))
                     points.AddRange(((Transform[])path).Select(t => t.position).Skip(args.GetValueOrDefault("movetopath") is false ? 1 : 0));
                 else points.Add(args.TryGetValue("position", out object p) ? (Vector3)p : Axes(start));
-                if (args.ContainsKey("speed")) time = Length(points.Count - 1) / Number("speed", 1f);
+                for (int i = 0; i + 1 < points.Count; i++) pathLength += Vector3.Distance(points[i], points[i + 1]);
+                if (args.ContainsKey("speed")) time = pathLength / Number("speed", 1f);
                 break;
             case Kind.MoveBy:
                 end = Axes(Vector3.zero);
@@ -81,13 +82,6 @@ public class iTween : MonoBehaviour
                 end = Axes(Vector3.zero);
                 break;
         }
-    }
-
-    float Length(int segments)
-    {
-        float length = 0;
-        for (int i = 0; i < segments; i++) length += Vector3.Distance(points[i], points[i + 1]);
-        return length;
     }
 
     void Update()
@@ -119,7 +113,7 @@ public class iTween : MonoBehaviour
         switch (kind)
         {
             case Kind.MoveTo:
-                transform.position = Along(t * Length(points.Count - 1));
+                transform.position = Along(t * pathLength);
                 break;
             case Kind.MoveBy:
                 Vector3 move = end * (t - applied);
