@@ -168,23 +168,33 @@ public class MoverTests : PlayWorld
     }
 
     [Fact]
-    public void SamplesTweenBackAndForthAndTheInfoButtonOpensTheAddress()
+    public void SamplesEaseBackAndForthAndTheInfoLinkOpensTheAddressOncePerClick()
     {
         MoveSample move = Make<MoveSample>("Cube");
         RotateSample rotate = Make<RotateSample>("Cube2");
-        Seconds(1.1f);
-        Assert.InRange(move.transform.position.x, 1.85f, 2f);
-        Seconds(0.3f);
-        Assert.InRange(rotate.transform.localEulerAngles.x, 75f, 90f);
-        Seconds(0.7f);
+        Seconds(0.35f);
         Assert.InRange(move.transform.position.x, 0f, 0.15f);
+        Seconds(0.35f);
+        Assert.InRange(rotate.transform.localEulerAngles.x, 340f, 359f);
+        Seconds(0.4f);
+        Assert.Equal(2f, move.transform.position.x, 3);
+        Seconds(0.3f);
+        Assert.Equal(90f, rotate.transform.localEulerAngles.x, 1);
+        Seconds(0.7f);
+        Assert.Equal(0f, move.transform.position.x, 3);
 
         Make<SampleInfo>("Info");
         Frames(1);
         Assert.True(Logged("GUILayout.Label iTween can spin"));
-        Assert.False(Logged("Application.OpenURL"));
-        Input.mouseButtons[0] = true;
-        Frames(1);
-        Assert.True(Logged("Application.OpenURL http://itween.pixelplacement.com"));
+        foreach (Vector3 at in new[] { new Vector3(1270, 10, 0), new Vector3(700, 670, 0) })
+        {
+            Input.mousePosition = at;
+            Input.mouseButtons[0] = true;
+            Frames(3);
+            Input.mouseButtons[0] = false;
+            Frames(3);
+        }
+        // The link stands right of the 86-character label, in the third line from the top.
+        Assert.Single(Debug.lines, line => line.StartsWith("Application.OpenURL"));
     }
 }

@@ -1,5 +1,6 @@
 // Stand-in for iTween (tweening by hashtable): each call adds a tween to the target that moves, rotates
-// or shakes it over its time in linear steps, then sends oncomplete to oncompletetarget.
+// or shakes it over its time, eased by its easetype (linear where none is given), then sends oncomplete
+// to oncompletetarget.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -13,6 +14,7 @@ public class iTween : MonoBehaviour
     enum Kind { MoveTo, MoveBy, RotateTo, RotateBy, Shake }
 
     Kind kind;
+    EaseType ease;
     Dictionary<string, object> args;
     float delay, time = 1f, elapsed, applied, pathLength;
     bool begun, pingPong, forward = true;
@@ -38,6 +40,7 @@ public class iTween : MonoBehaviour
         tween.kind = kind;
         tween.args = args.Cast<DictionaryEntry>().ToDictionary(e => e.Key.ToString().ToLowerInvariant(), e => e.Value);
         tween.delay = tween.Number("delay", 0);
+        tween.ease = tween.args.TryGetValue("easetype", out object ease) ? (EaseType)Enum.Parse(typeof(EaseType), ease.ToString()) : EaseType.linear;
         tween.pingPong = string.Equals(tween.args.GetValueOrDefault("looptype")?.ToString(), "pingPong", StringComparison.OrdinalIgnoreCase);
     }
 
@@ -90,7 +93,7 @@ public class iTween : MonoBehaviour
         if (!begun) Begin();
         elapsed += Time.deltaTime;
         float t = time > 0 ? Mathf.Clamp01(elapsed / time) : 1f;
-        Apply(forward ? t : 1f - t);
+        Apply(Ease(forward ? t : 1f - t));
         if (elapsed < time) return;
         if (pingPong)
         {
@@ -132,6 +135,19 @@ public class iTween : MonoBehaviour
                 break;
         }
         applied = t;
+    }
+
+    /// <summary>The share of the way covered at progress t (0 to 1), by the standard easing equations.</summary>
+    float Ease(float t)
+    {
+        if (t <= 0f || t >= 1f || ease == EaseType.linear) return t;
+        if (ease == EaseType.easeInOutExpo)
+            return t < 0.5f ? (float)Math.Pow(2, 20f * t - 10f) / 2f : (2f - (float)Math.Pow(2, 10f - 20f * t)) / 2f;
+        const float s = 1.70158f * 1.525f;
+        t *= 2f;
+        if (t < 1f) return t * t * ((s + 1f) * t - s) / 2f;
+        t -= 2f;
+        return (t * t * ((s + 1f) * t + s) + 2f) / 2f;
     }
 
     Vector3 Along(float distance)

@@ -86,17 +86,58 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>Immediate-mode GUI: a label is drawn as a log line; a button reports a click while the mouse button is held.</summary>
+    /// <summary>
+    /// Immediate-mode GUI with a plain layout: each script's controls are placed from the screen's top-left
+    /// corner (GUI y runs down), each below the last, side by side between BeginHorizontal and EndHorizontal,
+    /// each sized from its text at CharWidth pixels a character and LineHeight pixels a line. A label is
+    /// drawn as a log line; a button is true in the frame the left mouse button is released over it.
+    /// </summary>
     public static class GUILayout
     {
-        public static void Label(string text) { Debug.Log("GUILayout.Label " + text); }
+        const float CharWidth = 7, LineHeight = 20;
+        static float x, y, rowHeight;
+        static bool horizontal;
+
+        internal static void Begin() { x = y = 0; horizontal = false; }
+
+        static Rect Place(string text)
+        {
+            string[] lines = text.Split('\n');
+            Rect room = new Rect(x, y, lines.Max(l => l.Length) * CharWidth, lines.Length * LineHeight);
+            if (horizontal)
+            {
+                x += room.width;
+                rowHeight = Math.Max(rowHeight, room.height);
+            }
+            else y += room.height;
+            return room;
+        }
+
+        public static void Label(string text)
+        {
+            Place(text);
+            Debug.Log("GUILayout.Label " + text);
+        }
+
         public static bool Button(string text)
         {
             Debug.Log("GUILayout.Button " + text);
-            return Input.GetMouseButton(0);
+            Vector2 mouse = new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y);
+            return Place(text).Contains(mouse) && Input.MouseReleased(0);
         }
-        public static void BeginHorizontal() { }
-        public static void EndHorizontal() { }
+
+        public static void BeginHorizontal()
+        {
+            horizontal = true;
+            rowHeight = 0;
+        }
+
+        public static void EndHorizontal()
+        {
+            horizontal = false;
+            x = 0;
+            y += rowHeight;
+        }
     }
 
     public class Camera : Behaviour

@@ -83,7 +83,7 @@ namespace UnityEngine
             foreach (MonoBehaviour b in Behaviours<MonoBehaviour>()) RunInvokes(b);
             foreach (MonoBehaviour b in Behaviours<MonoBehaviour>()) RunRoutines(b);
             Each("LateUpdate");
-            Each("OnGUI");
+            Each("OnGUI", GUILayout.Begin);
             foreach (KeyValuePair<double, Action> entry in later.Where(e => e.Key <= time + Epsilon).ToList())
             {
                 later.Remove(entry);
@@ -116,10 +116,15 @@ namespace UnityEngine
                 }
         }
 
-        static void Each(string method)
+        /// <summary>Calls the method on each running behaviour, after the given preparation for each.</summary>
+        static void Each(string method, Action before = null)
         {
             foreach (Behaviour b in Behaviours<Behaviour>())
-                if (b.enabled && b.started && !b.destroyed && b.gameObject.activeInHierarchy) Call(b, method);
+                if (b.enabled && b.started && !b.destroyed && b.gameObject.activeInHierarchy)
+                {
+                    before?.Invoke();
+                    Call(b, method);
+                }
         }
 
         internal static void Call(Behaviour b, string method)

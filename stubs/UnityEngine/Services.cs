@@ -68,6 +68,7 @@ namespace UnityEngine
         static readonly HashSet<KeyCode> pressed = new HashSet<KeyCode>();
         public static readonly List<Touch> touches = new List<Touch>();
         public static readonly bool[] mouseButtons = new bool[3];
+        static readonly bool[] mouseBefore = new bool[3];
         public static Vector3 mousePosition;
 
         public static void SetKey(KeyCode key, bool down)
@@ -81,6 +82,7 @@ namespace UnityEngine
         public static int touchCount { get { return touches.Count; } }
         public static Touch GetTouch(int index) { return touches[index]; }
         public static bool GetMouseButton(int button) { return mouseButtons[button]; }
+        internal static bool MouseReleased(int button) { return mouseBefore[button] && !mouseButtons[button]; }
 
         internal static void BeginFrame()
         {
@@ -92,6 +94,7 @@ namespace UnityEngine
         {
             before.Clear();
             before.UnionWith(held);
+            Array.Copy(mouseButtons, mouseBefore, 3);
         }
 
         internal static void Clear()
@@ -101,6 +104,7 @@ namespace UnityEngine
             pressed.Clear();
             touches.Clear();
             Array.Clear(mouseButtons, 0, 3);
+            Array.Clear(mouseBefore, 0, 3);
             mousePosition = Vector3.zero;
         }
     }
