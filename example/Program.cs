@@ -83,11 +83,12 @@ public static class Program
         return item;
     }
 
-    static GameObject Vehicle(string name, float length)
+    /// <summary>A vehicle prefab; a moving one drives off as soon as it is placed.</summary>
+    static GameObject Vehicle(string name, float length, bool moving)
     {
         GameObject vehicle = Item(name, ObstacleController.obstacletype.crash);
         vehicle.GetComponent<BoxCollider>().size = new Vector3(2, 2, length);
-        vehicle.AddComponent<MoveForward>();
+        vehicle.AddComponent<MoveForward>().autoStart = moving;
         return vehicle;
     }
 
@@ -137,10 +138,10 @@ public static class Program
         GameObject spawner = Node("Spawner", null);
         spawner.transform.position = Vector3.forward * 120;
         ObstacleGenerator vehicles = cp.AddComponent<ObstacleGenerator>();
-        vehicles.smVehicle = new[] { Vehicle("Scooter", 3) };
-        vehicles.sbVehicle = new[] { Vehicle("BrokenScooter", 3) };
-        vehicles.lmVehicle = new[] { Vehicle("Truck", 6) };
-        vehicles.lbVehicle = new[] { Vehicle("BrokenTruck", 6) };
+        vehicles.smVehicle = new[] { Vehicle("Scooter", 3, true) };
+        vehicles.sbVehicle = new[] { Vehicle("BrokenScooter", 3, false) };
+        vehicles.lmVehicle = new[] { Vehicle("Truck", 6, true) };
+        vehicles.lbVehicle = new[] { Vehicle("BrokenTruck", 6, false) };
         vehicles.pointItem = Item("Star", ObstacleController.obstacletype.point);
         vehicles.shieldItem = Item("ShieldItem", ObstacleController.obstacletype.shield);
         vehicles.fixedObsEff = Node("Fire", prefabs, typeof(ParticleSystem));
