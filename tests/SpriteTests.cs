@@ -57,6 +57,8 @@ public class SpriteTests : World
         Frames(3, 0.1f);
         Assert.Equal(0.75f, Offset(sheet).x);
         sheet.aniFrame = 0;
+        Frames(2, 0.1f);
+        Assert.Equal(0.25f, Offset(sheet).x);
         sheet.aniSpeed = 0.2f;
         Frames(2, 0.1f);
         Assert.Equal(0f, Offset(sheet).x);

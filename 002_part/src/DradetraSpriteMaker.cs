@@ -138,6 +138,7 @@ public class DradetraSpriteMaker : UnityEngine.MonoBehaviour
         else
         {
             CancelInvoke();
+            newSpeed = 0;
             currentframe = aniFrame - 1;
         }
         float tempEleventh;
@@ -177,6 +178,7 @@ public class DradetraSpriteMaker : UnityEngine.MonoBehaviour
                     currentframe++;
                 else
                     currentframe--;
+                currentframe = UnityEngine.Mathf.Clamp(currentframe, 0, (int)numOfTotalFrames - 1);
                 if (currentframe == 0)
                     pingpong = true;
                 if (currentframe == numOfTotalFrames - 1)
