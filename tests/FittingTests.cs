@@ -20,6 +20,8 @@ public class FittingTests : World
             script.GetField(field).SetValue(stretch, value);
         go.SetActive(true);
         Frames(1);
+        script.GetField("restretch").SetValue(stretch, true);
+        Frames(1);
         Rect inset = go.GetComponent<GUITexture>().pixelInset;
         Assert.Equal(new[] { x, y, w, h }, new[] { inset.x, inset.y, inset.width, inset.height }, (a, b) => Math.Abs(a - b) < 0.01f);
     }

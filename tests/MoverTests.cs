@@ -104,7 +104,7 @@ public class MoverTests : PlayWorld
     {
         Stage3Camera cam = Make<Stage3Camera>("MainCam");
         cam.target.position = new Vector3(1, 2, 0);
-        Frames(1);
+        Frames(3);
         Assert.Equal(1.5f, cam.transform.localEulerAngles.y, 1);
         Assert.Equal(357.8f, cam.transform.localEulerAngles.x, 1);
     }
@@ -143,6 +143,18 @@ public class MoverTests : PlayWorld
         Frames(1);
         Assert.Equal(2, typeof(Joystick).GetField("tapCount", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(stick));
         Assert.False(stick.IsFingerDown());
+
+        Application.LoadLevel("Stage02");
+        Input.touches.Clear();
+        Frames(1);
+        Joystick left = Stick(), right = Stick();
+        right.transform.position = Vector3.right * 0.5f;
+        Frames(1);
+        Touch(690, 50);
+        Frames(1);
+        Touch(50, 50);
+        Frames(1);
+        Assert.True(left.IsFingerDown() && !right.IsFingerDown());
     }
 
     [Fact]

@@ -122,12 +122,13 @@ public class OptionsTests : World
     public void RestretchReloadsTheBackgroundForANewLanguage()
     {
         MySpriteRenderer spriteBg = Make<MySpriteRenderer>("SpriteBG", s => s.gameObject.AddComponent<SpriteRenderer>());
-        MyStretchGuiTexture textureBg = Make<MyStretchGuiTexture>("TextureBG", t => t.gameObject.AddComponent<GUITexture>());
+        MyStretchGuiTexture textureBg = Make<MyStretchGuiTexture>("TextureBG", t => { t.gameObject.AddComponent<GUITexture>().pixelInset = new Rect(0, 0, 1, 1); t.xScale = t.yScale = 1; });
         Frames(1);
         PlayerPrefs.SetInt("LocalizationPos", 1);
         spriteBg.restretch = textureBg.restretch = true;
         Frames(1);
         Assert.Equal("LS17", spriteBg.spr.sprite.name);
         Assert.Equal("L17", textureBg.GetComponent<GUITexture>().texture.name);
+        Assert.Equal(new Rect(0, 0, 1280, 720), textureBg.GetComponent<GUITexture>().pixelInset);
     }
 }

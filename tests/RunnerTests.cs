@@ -65,6 +65,10 @@ public class RunnerTests : PlayWorld
         Input.SetKey(KeyCode.DownArrow, true);
         Seconds(1);
         Assert.Equal(0f, caine.transform.position.y);
+        Input.SetKey(KeyCode.LeftArrow, false);
+        Touch(99, 50);
+        Seconds(0.5f);
+        Assert.True(Playing(caine, "Move;Right"));
     }
 
     [Fact]

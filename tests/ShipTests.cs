@@ -78,6 +78,8 @@ public class ShipTests : PlayWorld
         ship.curLife_ = 5;
         Seconds(1.1f);
         Assert.Equal(-5, ship.curLife_);
+        Frames(3);
+        Assert.Single((System.Collections.IList)typeof(MonoBehaviour).GetField("routines", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(ship));
         Seconds(0.6f);
         Assert.Equal("GameOver", Application.loadedLevelName);
     }
@@ -97,7 +99,7 @@ public class ShipTests : PlayWorld
 
         player.ShieldOn();
         Assert.True(player.shieldEff.activeSelf);
-        Assert.Equal(5f / 600, hud.shieldBar.value);
+        Assert.Equal(4f / 600, hud.shieldBar.value);
         player.gameObject.SendMessage("CrashToObstacle", Obj("Car"));
         Assert.Equal(1f, hud.energyBar.value);
         Seconds(1.1f);

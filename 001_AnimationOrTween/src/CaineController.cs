@@ -142,7 +142,7 @@ public class CaineController : PlayerController {
             xPos += RIGHT * keboardSens;
             aniOptionStraight = false; aniOptionRight = true; aniOptionLeft = false;
           }
-          if(!Input.GetKey(KeyCode.LeftArrow)&&!Input.GetKey(KeyCode.RightArrow)){
+          if(!Input.GetKey(KeyCode.LeftArrow)&&!Input.GetKey(KeyCode.RightArrow)&&joystick.position.x == 0f){
             aniOptionStraight = true; aniOptionRight = false; aniOptionLeft = false;
           }
                     
@@ -355,6 +355,7 @@ public class CaineController : PlayerController {
     }
     // yyy  player retire yyy//
     void PlayerRetire(){
+        if(isStop){ return; }
         isStop = true;
         if(stage.stageClear){ return; }
         StartCoroutine(GameOver());

@@ -28,7 +28,7 @@ public class CrashedObstacle : MonoBehaviour {
         if(setDone){ 
             transform.position += dir * speed * Time.deltaTime; 
             if(speed > 0){
-                speed -= deacc;
+                speed = Mathf.Max(speed - deacc, 0);
             }
         }
         Vector3 v = thisTransform.position;

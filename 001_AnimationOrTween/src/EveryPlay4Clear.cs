@@ -46,7 +46,7 @@ public class EveryPlay4Clear : MonoBehaviour {
 		Everyplay.ThumbnailReadyAtFilePath += ThumbnailReadyAtFilePath;
 	}
 	
-	void Destroy() {
+	void OnDestroy() {
 		if (uploadStatusLabel != null) {
 			Everyplay.UploadDidStart -= UploadDidStart;
 			Everyplay.UploadDidProgress -= UploadDidProgress;

@@ -8,7 +8,7 @@ using UnityEngine;
 public class Joystick : MonoBehaviour {
 	
 	static Joystick[] joysticks;					// A static collection of all joysticks
-	static bool enumeratedJoysticks = false;
+	bool enumeratedJoysticks = false;
 	/// <summary>
 	/// A tap within 0.3 s of the previous one raises tapCount instead of restarting it at 1.
 	/// </summary>

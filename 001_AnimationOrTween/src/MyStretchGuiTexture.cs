@@ -34,6 +34,7 @@ public class MyStretchGuiTexture : MonoBehaviour
 		lanPos[15] = 5;
 		lanPos[16] = 10;
 		lanPos[17] = 11;
+		bool firstStart = thisTexture == null;
 		thisTexture = GetComponent<GUITexture> ();
 		int lanID = PlayerPrefs.GetInt ("LocalizationPos");
 		if (lanID == 0) {
@@ -50,7 +51,8 @@ public class MyStretchGuiTexture : MonoBehaviour
 			name = "BG/NewBg/L" + trueID;
 		Debug.Log ("name="+ name );
 		thisTexture.texture = Resources.Load (name) as Texture2D;
-		thisPixelInset = thisTexture.pixelInset ;
+		if (firstStart)
+			thisPixelInset = thisTexture.pixelInset ;
 		if(stretchWidth){
 			if(!ignoreYCenterAlign)
 			{

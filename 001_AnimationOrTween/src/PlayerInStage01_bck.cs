@@ -296,7 +296,7 @@ public class PlayerInStage01_bck : MonoBehaviour
 
 	private IEnumerator SetShield()
 	{
-		cp.GetComponent<UIStage>().SetShield(curShield);
+		cp.GetComponent<UIStage>().SetShield(curShield - 1);
 		curShield--;
 		onShield = true;
 		shieldEff.SetActive(true);

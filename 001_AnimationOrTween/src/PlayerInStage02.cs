@@ -291,7 +291,7 @@ public class PlayerInStage02 : MonoBehaviour {
 	private IEnumerator SetShield()
 	{
 		//현재 남아 있는 쉴드의 갯수를 텍스트에 출력함
-		cp.GetComponent<UIStage>().SetShield(curShield);
+		cp.GetComponent<UIStage>().SetShield(curShield - 1);
 		
 		//쉴드 개수를 하나 줄임
 		curShield--;

@@ -254,6 +254,10 @@ public class ShipController : PlayerController
     /// </summary>
     private void PlayerRetire()
     {
+        if (isStop == true)
+        {
+            return;
+        }
         isStop = true;
         if (stage.stageClear == true)
         {

@@ -24,7 +24,7 @@ public class SmoothLookAtCs : MonoBehaviour
     {
         // When the target's x is outside -1..1 the whole update is skipped, so the camera holds
         // its last rotation.
-        if (target.position.x > 1 || target.position.x < -1)
+        if (target && (target.position.x > 1 || target.position.x < -1))
             return;
 
 
@@ -43,9 +43,9 @@ public class SmoothLookAtCs : MonoBehaviour
             }
         }
         // Restores the x angle captured in Awake.
+        b4Euler = thisTransform.localEulerAngles;
         if (lockX)
         {
-            b4Euler = thisTransform.localEulerAngles;
             b4Euler.x = dx;
             thisTransform.localEulerAngles = b4Euler;
         }

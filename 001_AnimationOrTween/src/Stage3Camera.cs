@@ -21,12 +21,13 @@ public class Stage3Camera : MonoBehaviour
 
     void Awake()
     {
+        rotation = this.transform.rotation;
     }
 
 
     void LateUpdate()
     {
-        rotation = this.transform.rotation;
+        this.transform.rotation = rotation;
         bVector = this.transform.position;
         this.transform.Rotate(-target.position.y*1.1f, target.position.x*1.5f, 0);
     }

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class StretchGuiTexture02 : MonoBehaviour
 {
-    //Pixel Inset value of this GUITexture before stretching. Not updated until Start is invoked.
+    //Pixel Inset value of this GUITexture before stretching, read by the first Start; a restretch scales it again.
     Rect thisPixelInset;
     GUITexture thisTexture;
 
@@ -16,8 +16,11 @@ public class StretchGuiTexture02 : MonoBehaviour
 
     public void Start()
     {
-        thisTexture = GetComponent<GUITexture>();
-        thisPixelInset = thisTexture.pixelInset;
+        if (thisTexture == null)
+        {
+            thisTexture = GetComponent<GUITexture>();
+            thisPixelInset = thisTexture.pixelInset;
+        }
 
         //execute scaling.
         if (stretchWidth)

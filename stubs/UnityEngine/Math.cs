@@ -191,6 +191,8 @@ namespace UnityEngine
         public static int FloorToInt(float f) { return (int)Math.Floor(f); }
         public static int RoundToInt(float f) { return (int)Math.Round(f, MidpointRounding.ToEven); }
         public static float Clamp01(float v) { return v < 0 ? 0 : v > 1 ? 1 : v; }
+        public static float Max(float a, float b) { return Math.Max(a, b); }
+        public static int Clamp(int v, int min, int max) { return v < min ? min : v > max ? max : v; }
     }
 
     public static class Random
