@@ -142,6 +142,7 @@ namespace UnityEngine
 
         internal void RemoveComponent(Component c)
         {
+            if (c is Behaviour b && b.awoken) Engine.Call(b, "OnDestroy");
             (c as MonoBehaviour)?.StopAllCoroutines();
             (c as MonoBehaviour)?.CancelInvoke();
             components.Remove(c);
