@@ -42,15 +42,14 @@ public class SmoothLookAtCs : MonoBehaviour
                 float distance = Vector3.Distance(target.position, thisTransform.position);
             }
         }
-        // Restores the x angle captured in Awake.
         b4Euler = thisTransform.localEulerAngles;
+        // Restores the x angle captured in Awake.
         if (lockX)
         {
             b4Euler.x = dx;
             thisTransform.localEulerAngles = b4Euler;
         }
-        // b4Euler is only refreshed when lockX is set; the final write below overrides the look
-        // rotation either way.
+        // The final write below keeps the look rotation's angles but snaps the yaw.
         float y = b4Euler.y;
         // Converts to a signed angle, e.g. 350 → -10; negative becomes -20, positive becomes 40,
         // and exactly 0 is kept.
