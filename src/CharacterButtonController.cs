@@ -1,51 +1,52 @@
 using System;
+using UnityEngine;
 
 [Serializable]
-public class CharacterButtonController : UnityEngine.MonoBehaviour
+public class CharacterButtonController : MonoBehaviour
 {
-    public UnityEngine.Transform LeftButton = null;
-    public UnityEngine.Transform RightButton = null;
-    public UnityEngine.GameObject SpriteCharacter1 = null;
-    public UnityEngine.GameObject SpriteCharacter2 = null;
-    public UnityEngine.RaycastHit touched;
+    public Transform LeftButton = null;
+    public Transform RightButton = null;
+    public GameObject SpriteCharacter1 = null;
+    public GameObject SpriteCharacter2 = null;
+    public RaycastHit touched;
     float SaveButtonSize;
     public virtual void Start ()
     {
-        ((DradetraSpriteMaker)((UnityEngine.Object)SpriteCharacter1.GetComponent(typeof(DradetraSpriteMaker)) as DradetraSpriteMaker)).aniSpeed = 0;
-        ((DradetraSpriteMaker)((UnityEngine.Object)SpriteCharacter2.GetComponent(typeof(DradetraSpriteMaker)) as DradetraSpriteMaker)).aniType = 2;
-        ((DradetraSpriteMaker)((UnityEngine.Object)SpriteCharacter2.GetComponent(typeof(DradetraSpriteMaker)) as DradetraSpriteMaker)).aniSpeed = 1;
-        SaveButtonSize = ((UnityEngine.Component)LeftButton).transform.localScale.x;
+        SpriteCharacter1.GetComponent<DradetraSpriteMaker>().aniSpeed = 0;
+        SpriteCharacter2.GetComponent<DradetraSpriteMaker>().aniType = 2;
+        SpriteCharacter2.GetComponent<DradetraSpriteMaker>().aniSpeed = 1;
+        SaveButtonSize = LeftButton.transform.localScale.x;
     }
     public virtual void Update ()
     {
-        UnityEngine.Ray ray = UnityEngine.Camera.main.ScreenPointToRay(UnityEngine.Input.mousePosition);
-        if (UnityEngine.Physics.Raycast(ray, out touched))
+        Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
+        if (Physics.Raycast(ray, out touched))
         {
-            if (touched.transform.position == ((UnityEngine.Component)LeftButton).transform.position && UnityEngine.Input.GetMouseButton(0))
+            if (touched.transform.position == LeftButton.transform.position && Input.GetMouseButton(0))
             {
-                ((UnityEngine.Component)LeftButton).transform.localScale = new UnityEngine.Vector3(SaveButtonSize + SaveButtonSize * 0.3f, 1, SaveButtonSize + SaveButtonSize * 0.3f);
-                if (((DradetraSpriteMaker)((UnityEngine.Object)SpriteCharacter1.GetComponent(typeof(DradetraSpriteMaker)) as DradetraSpriteMaker)).aniFrame != 3)
-                    ((DradetraSpriteMaker)((UnityEngine.Object)SpriteCharacter1.GetComponent(typeof(DradetraSpriteMaker)) as DradetraSpriteMaker)).aniFrame = 3;
+                LeftButton.transform.localScale = new Vector3(SaveButtonSize + SaveButtonSize * 0.3f, 1, SaveButtonSize + SaveButtonSize * 0.3f);
+                if (SpriteCharacter1.GetComponent<DradetraSpriteMaker>().aniFrame != 3)
+                    SpriteCharacter1.GetComponent<DradetraSpriteMaker>().aniFrame = 3;
                 SpriteCharacter1.transform.Translate(0.1f, 0, 0);
             }
             else
-                ((UnityEngine.Component)LeftButton).transform.localScale = new UnityEngine.Vector3(SaveButtonSize, 1, SaveButtonSize);
+                LeftButton.transform.localScale = new Vector3(SaveButtonSize, 1, SaveButtonSize);
 
-            if (touched.transform.position == ((UnityEngine.Component)RightButton).transform.position && UnityEngine.Input.GetMouseButton(0))
+            if (touched.transform.position == RightButton.transform.position && Input.GetMouseButton(0))
             {
-                ((UnityEngine.Component)RightButton).transform.localScale = new UnityEngine.Vector3(SaveButtonSize + SaveButtonSize * 0.3f, 1, SaveButtonSize + SaveButtonSize * 0.3f);
-                if (((DradetraSpriteMaker)((UnityEngine.Object)SpriteCharacter1.GetComponent(typeof(DradetraSpriteMaker)) as DradetraSpriteMaker)).aniFrame != 4)
-                    ((DradetraSpriteMaker)((UnityEngine.Object)SpriteCharacter1.GetComponent(typeof(DradetraSpriteMaker)) as DradetraSpriteMaker)).aniFrame = 4;
+                RightButton.transform.localScale = new Vector3(SaveButtonSize + SaveButtonSize * 0.3f, 1, SaveButtonSize + SaveButtonSize * 0.3f);
+                if (SpriteCharacter1.GetComponent<DradetraSpriteMaker>().aniFrame != 4)
+                    SpriteCharacter1.GetComponent<DradetraSpriteMaker>().aniFrame = 4;
                 SpriteCharacter1.transform.Translate(-0.1f, 0, 0);
 
             }
             else
-                ((UnityEngine.Component)RightButton).transform.localScale = new UnityEngine.Vector3(SaveButtonSize, 1, SaveButtonSize);
+                RightButton.transform.localScale = new Vector3(SaveButtonSize, 1, SaveButtonSize);
         }
         else
         {
-            if (((DradetraSpriteMaker)((UnityEngine.Object)SpriteCharacter1.GetComponent(typeof(DradetraSpriteMaker)) as DradetraSpriteMaker)).aniFrame != 1)
-                ((DradetraSpriteMaker)((UnityEngine.Object)SpriteCharacter1.GetComponent(typeof(DradetraSpriteMaker)) as DradetraSpriteMaker)).aniFrame = 1;
+            if (SpriteCharacter1.GetComponent<DradetraSpriteMaker>().aniFrame != 1)
+                SpriteCharacter1.GetComponent<DradetraSpriteMaker>().aniFrame = 1;
         }
     }
 }
