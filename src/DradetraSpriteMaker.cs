@@ -1,7 +1,8 @@
 using System;
+using UnityEngine;
 
 [Serializable]
-public class DradetraSpriteMaker : UnityEngine.MonoBehaviour
+public class DradetraSpriteMaker : MonoBehaviour
 {
     public float numOfTotalFrames = 1;
     public float numOfTotalAnimation = 1;
@@ -22,34 +23,8 @@ public class DradetraSpriteMaker : UnityEngine.MonoBehaviour
         currentframe = 0;
         tilesizex = 1 / numOfTotalFrames;
         tilesizey = 1 / numOfTotalAnimation;
-        float tempPrime;
-        float tempSecond;
-        int tempThird;
-        float tempFourth;
-        tempPrime = tilesizex;
-        tempSecond = tilesizey;
-        {
-            UnityEngine.Vector2 tempLocalVar = this.renderer.material.mainTextureScale;
-            float tempLocalVar2 = tempLocalVar.x = tempPrime;
-            UnityEngine.Vector2 tempLocalVar3 = this.renderer.material.mainTextureScale = tempLocalVar;
-        }
-        tempThird = 0;
-        {
-            UnityEngine.Vector2 tempLocalVar = this.renderer.material.mainTextureScale;
-            float tempLocalVar2 = tempLocalVar.y = tempSecond;
-            UnityEngine.Vector2 tempLocalVar3 = this.renderer.material.mainTextureScale = tempLocalVar;
-        }
-        {
-            UnityEngine.Vector2 tempLocalVar = this.renderer.material.mainTextureOffset;
-            float tempLocalVar2 = tempLocalVar.x = tempThird;
-            UnityEngine.Vector2 tempLocalVar3 = this.renderer.material.mainTextureOffset = tempLocalVar;
-        }
-        tempFourth = tilesizey * (numOfTotalAnimation - 1);
-        {
-            UnityEngine.Vector2 tempLocalVar = this.renderer.material.mainTextureOffset;
-            float tempLocalVar2 = tempLocalVar.y = tempFourth;
-            UnityEngine.Vector2 tempLocalVar3 = this.renderer.material.mainTextureOffset = tempLocalVar;
-        }
+        renderer.material.mainTextureScale = new Vector2(tilesizex, tilesizey);
+        renderer.material.mainTextureOffset = new Vector2(0, tilesizey * (numOfTotalAnimation - 1));
         newSpeed = aniSpeed;
         newAniNum = currentAni;
         InvokeRepeating("PlayAnimation", aniSpeed, aniSpeed);
@@ -61,57 +36,45 @@ public class DradetraSpriteMaker : UnityEngine.MonoBehaviour
             switch (currentAni)
             {
             case 1:
-                float tempFifth;
                 {
-                    tempFifth = tilesizey * (numOfTotalAnimation - 1);
-                    UnityEngine.Vector2 tempLocalVar = this.renderer.material.mainTextureOffset;
-                    float tempLocalVar2 = tempLocalVar.y = tempFifth;
-                    UnityEngine.Vector2 tempLocalVar3 = this.renderer.material.mainTextureOffset = tempLocalVar;
+                    Vector2 offset = renderer.material.mainTextureOffset;
+                    offset.y = tilesizey * (numOfTotalAnimation - 1);
+                    renderer.material.mainTextureOffset = offset;
                 }
                 break;
             case 2:
-                float tempSixth;
                 {
-                    tempSixth = tilesizey * (numOfTotalAnimation - 2);
-                    UnityEngine.Vector2 tempLocalVar = this.renderer.material.mainTextureOffset;
-                    float tempLocalVar2 = tempLocalVar.y = tempSixth;
-                    UnityEngine.Vector2 tempLocalVar3 = this.renderer.material.mainTextureOffset = tempLocalVar;
+                    Vector2 offset = renderer.material.mainTextureOffset;
+                    offset.y = tilesizey * (numOfTotalAnimation - 2);
+                    renderer.material.mainTextureOffset = offset;
                 }
                 break;
             case 3:
-                float tempSeventh;
                 {
-                    tempSeventh = tilesizey * (numOfTotalAnimation - 3);
-                    UnityEngine.Vector2 tempLocalVar = this.renderer.material.mainTextureOffset;
-                    float tempLocalVar2 = tempLocalVar.y = tempSeventh;
-                    UnityEngine.Vector2 tempLocalVar3 = this.renderer.material.mainTextureOffset = tempLocalVar;
+                    Vector2 offset = renderer.material.mainTextureOffset;
+                    offset.y = tilesizey * (numOfTotalAnimation - 3);
+                    renderer.material.mainTextureOffset = offset;
                 }
                 break;
             case 4:
-                float tempEighth;
                 {
-                    tempEighth = tilesizey * (numOfTotalAnimation - 4);
-                    UnityEngine.Vector2 tempLocalVar = this.renderer.material.mainTextureOffset;
-                    float tempLocalVar2 = tempLocalVar.y = tempEighth;
-                    UnityEngine.Vector2 tempLocalVar3 = this.renderer.material.mainTextureOffset = tempLocalVar;
+                    Vector2 offset = renderer.material.mainTextureOffset;
+                    offset.y = tilesizey * (numOfTotalAnimation - 4);
+                    renderer.material.mainTextureOffset = offset;
                 }
                 break;
             case 5:
-                float tempNinth;
                 {
-                    tempNinth = tilesizey * (numOfTotalAnimation - 5);
-                    UnityEngine.Vector2 tempLocalVar = this.renderer.material.mainTextureOffset;
-                    float tempLocalVar2 = tempLocalVar.y = tempNinth;
-                    UnityEngine.Vector2 tempLocalVar3 = this.renderer.material.mainTextureOffset = tempLocalVar;
+                    Vector2 offset = renderer.material.mainTextureOffset;
+                    offset.y = tilesizey * (numOfTotalAnimation - 5);
+                    renderer.material.mainTextureOffset = offset;
                 }
                 break;
             case 6:
-                int tempTenth;
                 {
-                    tempTenth = 0;
-                    UnityEngine.Vector2 tempLocalVar = this.renderer.material.mainTextureOffset;
-                    float tempLocalVar2 = tempLocalVar.y = tempTenth;
-                    UnityEngine.Vector2 tempLocalVar3 = this.renderer.material.mainTextureOffset = tempLocalVar;
+                    Vector2 offset = renderer.material.mainTextureOffset;
+                    offset.y = 0;
+                    renderer.material.mainTextureOffset = offset;
                 }
                 break;
             }
@@ -141,12 +104,10 @@ public class DradetraSpriteMaker : UnityEngine.MonoBehaviour
             newSpeed = 0;
             currentframe = aniFrame - 1;
         }
-        float tempEleventh;
         {
-            tempEleventh = tilesizex * currentframe;
-            UnityEngine.Vector2 tempLocalVar = this.renderer.material.mainTextureOffset;
-            float tempLocalVar2 = tempLocalVar.x = tempEleventh;
-            UnityEngine.Vector2 tempLocalVar3 = this.renderer.material.mainTextureOffset = tempLocalVar;
+            Vector2 offset = renderer.material.mainTextureOffset;
+            offset.x = tilesizex * currentframe;
+            renderer.material.mainTextureOffset = offset;
         }
     }
     public virtual void PlayAnimation ()
@@ -163,14 +124,14 @@ public class DradetraSpriteMaker : UnityEngine.MonoBehaviour
             switch (aniType)
             {
             case 1:
-                if (!(currentframe >= numOfTotalFrames - 1))
+                if (currentframe < numOfTotalFrames - 1)
                     currentframe++;
                 if (currentframe == numOfTotalFrames)
                     currentframe = (int)(numOfTotalFrames - 1);
                 break;
             case 2:
                 currentframe++;
-                if (!(currentframe < numOfTotalFrames))
+                if (currentframe >= numOfTotalFrames)
                     currentframe = 0;
                 break;
             case 3:
@@ -178,7 +139,7 @@ public class DradetraSpriteMaker : UnityEngine.MonoBehaviour
                     currentframe++;
                 else
                     currentframe--;
-                currentframe = UnityEngine.Mathf.Clamp(currentframe, 0, (int)numOfTotalFrames - 1);
+                currentframe = Mathf.Clamp(currentframe, 0, (int)numOfTotalFrames - 1);
                 if (currentframe == 0)
                     pingpong = true;
                 if (currentframe == numOfTotalFrames - 1)
@@ -186,12 +147,8 @@ public class DradetraSpriteMaker : UnityEngine.MonoBehaviour
                 break;
             }
         }
-        float tempTwelfth;
-        {
-            tempTwelfth = tilesizex * currentframe;
-            UnityEngine.Vector2 tempLocalVar = this.renderer.material.mainTextureOffset;
-            float tempLocalVar2 = tempLocalVar.x = tempTwelfth;
-            UnityEngine.Vector2 tempLocalVar3 = this.renderer.material.mainTextureOffset = tempLocalVar;
-        }
+        Vector2 offset = renderer.material.mainTextureOffset;
+        offset.x = tilesizex * currentframe;
+        renderer.material.mainTextureOffset = offset;
     }
 }
