@@ -48,12 +48,12 @@ public class ManyShipGenerator : MonoBehaviour {
 				// The integer Random.Range(-1, 2) yields -1, 0 or 1, giving an x offset of -4, 0
 				// or 4. Height is 76.25, or 80.25 half the time.
 				created.transform.position = transform.position + 
-											 Vector3.right * Random.Range(-1, 2) * 4f +
+											 Vector3.right * Random.Range(-1, 2) * POS +
 											 Vector3.up * CUR_HEIGHT;
 				if(Random.Range(0, 2) > 0){
-					created.transform.position += Vector3.up * 4f;
+					created.transform.position += Vector3.up * HEIGHT;
 				}
-				created.GetComponent<MoveForward>().speed = -60f;
+				created.GetComponent<MoveForward>().speed = SPD;
 				created.GetComponent<MoveForward>().map = GetComponent<ScrollMap>();
 				// The spawn time is appended so that clone names differ.
 				created.name = created.name + Time.time;

@@ -195,11 +195,11 @@ public class PlayerInStage02 : MonoBehaviour {
 			yPos = 0;
 		}
 		
-		if(xPos > 4) {
-			xPos = 4;
+		if(xPos > MOVE_WIDTH) {
+			xPos = MOVE_WIDTH;
 		}
-		if(xPos < -4) {
-			xPos = -4;
+		if(xPos < -MOVE_WIDTH) {
+			xPos = -MOVE_WIDTH;
 		}
 
 

@@ -122,12 +122,12 @@ public class ScrollMap : MonoBehaviour
         if (player.transform.parent.GetComponent<CaineController>().isCurvingInputDone())
         {
             Hashtable tableSet = new Hashtable();
-            if (dir == 0)
+            if (dir == LEFT)
             {
                 tableSet.Add("y", CURVE_DEGREE);
                 player.transform.parent.gameObject.GetComponent<CaineController>().SetTurnLeft(true);
             }
-            else if (dir == 1)
+            else if (dir == RIGHT)
             {
                 tableSet.Add("y", -CURVE_DEGREE);
                 player.transform.parent.gameObject.GetComponent<CaineController>().SetTurnRight(true);
