@@ -25,12 +25,12 @@ public class GameOver : MonoBehaviour
 
     public void Continue() {
         PlayerPrefs.SetInt("Player Score", 0);
-        int tmpPos = PlayerPrefs.GetInt("lastestPlay");
-        if(tmpPos == 1) {
+        int lastPlay = PlayerPrefs.GetInt("lastestPlay");
+        if(lastPlay == 1) {
             Application.LoadLevel("Stage02");
-        } else if(tmpPos == 2) {
+        } else if(lastPlay == 2) {
             Application.LoadLevel("Stage01");
-        } else if(tmpPos == 3) {
+        } else if(lastPlay == 3) {
             Application.LoadLevel("Stage03");
         }
     }

@@ -8,9 +8,9 @@ public class MoveCraneBD : MonoBehaviour {
 	void Start () {
 		// Random height between -35 and 0, applied to the position.
 		y = Random.Range(-35f, 0f);
-		Vector3 a = transform.position;
-		a.y = y;
-		transform.position = a;
+		Vector3 position = transform.position;
+		position.y = y;
+		transform.position = position;
 	}
 	
 	// Update is called once per frame

@@ -15,11 +15,11 @@ public class NGUIRes : MonoBehaviour {
 	void Update () {
 		// The larger of the two ratios wins. 2048x1536 gives 0.5; 1280x720 gives max(0.8, 1.067) =
 		// 1.067.
-		float k=1024f/Screen.width;
-		float k1=768f/Screen.height;
+		float widthRatio=1024f/Screen.width;
+		float heightRatio=768f/Screen.height;
 		float max;
-		if(k>k1)max=k;
-		else max=k1;// if k>k1 then max=k ;else max=k1
+		if(widthRatio>heightRatio)max=widthRatio;
+		else max=heightRatio;// if widthRatio>heightRatio then max=widthRatio ;else max=heightRatio
 		
 		cam.orthographicSize=max;
 	}

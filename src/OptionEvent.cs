@@ -29,8 +29,8 @@ public class OptionEvent : MonoBehaviour {
 	
 
 	private int	localization_;
-	private static bool IsFrindsInfoLoaded ;
-	private static bool IsAuntifivated;
+	private static bool IsFriendsInfoLoaded ;
+	private static bool IsAuthenticated;
 	void SetInit() {
 		enabled = true;
 	}
@@ -51,8 +51,8 @@ public class OptionEvent : MonoBehaviour {
 		ChangePage(0);		
 		// PlayerPrefs.GetInt returns 0 when "AudioState" is missing, so a first run shows audio
 		// option 0 as selected.
-		int packopAudioState = PlayerPrefs.GetInt("AudioState");
-		ChangeAudioImg( packopAudioState);
+		int audioState = PlayerPrefs.GetInt("AudioState");
+		ChangeAudioImg( audioState);
 		Debug.Log (Application.systemLanguage);
 		FaceBtn.SetActive(true);
 		TwitterBtn.SetActive(true);
@@ -126,8 +126,8 @@ public class OptionEvent : MonoBehaviour {
 		ChangeBtnImg(0);
 		ChangePage(0);
 		// The stored choice is read again so the audio page matches what was last saved.
-		int packopAudioState = PlayerPrefs.GetInt("AudioState");
-		ChangeAudioImg( packopAudioState);
+		int audioState = PlayerPrefs.GetInt("AudioState");
+		ChangeAudioImg( audioState);
 	}
 
 

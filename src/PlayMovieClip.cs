@@ -9,7 +9,7 @@ public class PlayMovieClip : MonoBehaviour {
 
 	public bool justplay;
 	public string movieFileName;			//enter the file name with the extension.
-	private string movieFileName2;
+	private string localMovieName;
 	public extensiontype extension;			//file extension type selection
 	public string NextSceneTitle;			//Name of the next scene after the video has played
 	public string goal;
@@ -69,15 +69,15 @@ public class PlayMovieClip : MonoBehaviour {
 
 
 		string movie;
-		int stage = lanPos[pos-1]+1;		// 파일 이름.
+		int lanNo = lanPos[pos-1]+1;		// 파일 이름.
 
 		if(movieFileName.Equals("Level_01")) {
 
-			if(stage < 10) {
-				movie = "Level_01_L0"+stage;
+			if(lanNo < 10) {
+				movie = "Level_01_L0"+lanNo;
 			}
 			else {
-				movie = "Level_01_L"+stage;
+				movie = "Level_01_L"+lanNo;
 			}
 
 		}
@@ -102,11 +102,11 @@ public class PlayMovieClip : MonoBehaviour {
 			break;
 		}
 
-		movieFileName2 = getLocalName();
+		localMovieName = getLocalName();
 
-		Debug.Log("File " + movieFileName2 + ex + " is at" + Resources.Load("StreamingAssets/" + movieFileName2 + ex));
+		Debug.Log("File " + localMovieName + ex + " is at" + Resources.Load("StreamingAssets/" + localMovieName + ex));
 
-		Handheld.PlayFullScreenMovie(movieFileName2 + ex, Color.black, FullScreenMovieControlMode.Hidden);		// 실제 비디오 재생 부분
+		Handheld.PlayFullScreenMovie(localMovieName + ex, Color.black, FullScreenMovieControlMode.Hidden);		// 실제 비디오 재생 부분
 
 
 		yield return null;
@@ -129,15 +129,15 @@ public class PlayMovieClip : MonoBehaviour {
 			break;
 		}
 
-		movieFileName2 = getLocalName();
+		localMovieName = getLocalName();
 
-		Debug.Log("File " + movieFileName + ex + " is at" + Resources.Load("StreamingAssets/" + movieFileName2 + ex));
+		Debug.Log("File " + movieFileName + ex + " is at" + Resources.Load("StreamingAssets/" + localMovieName + ex));
 
 		lbl.alpha = 0;
 
 		yield return null;
 
-		Handheld.PlayFullScreenMovie(movieFileName2 + ex, Color.black, FullScreenMovieControlMode.Hidden);		// 실제 비디오 재생 부분
+		Handheld.PlayFullScreenMovie(localMovieName + ex, Color.black, FullScreenMovieControlMode.Hidden);		// 실제 비디오 재생 부분
 
 		TweenAlpha ta = lbl.gameObject.AddComponent<TweenAlpha>();
 		ta.from = 1;

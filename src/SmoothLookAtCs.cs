@@ -12,12 +12,12 @@ public class SmoothLookAtCs : MonoBehaviour
     Vector3 b4Euler = Vector3.zero;
     Color color;
     Transform thisTransform;
-    float dx;
+    float lockedX;
 
     void Awake()
     {
         thisTransform = transform;
-        dx = thisTransform.localEulerAngles.x;
+        lockedX = thisTransform.localEulerAngles.x;
     }
 
     void LateUpdate()
@@ -46,7 +46,7 @@ public class SmoothLookAtCs : MonoBehaviour
         // Restores the x angle captured in Awake.
         if (lockX)
         {
-            b4Euler.x = dx;
+            b4Euler.x = lockedX;
             thisTransform.localEulerAngles = b4Euler;
         }
         // The final write below keeps the look rotation's angles but snaps the yaw.

@@ -17,14 +17,14 @@ public class SmoothLookAtCsStage01 : MonoBehaviour
     Vector3 b4Euler = Vector3.zero;
     Color color;
     Transform thisTransform;
-    float dx;
-    float dy;
+    float lockedX;
+    float lockedY;
 
     void Awake()
     {
         thisTransform = transform;
-        dx = thisTransform.localEulerAngles.x;
-        dy = thisTransform.localEulerAngles.y;
+        lockedX = thisTransform.localEulerAngles.x;
+        lockedY = thisTransform.localEulerAngles.y;
     }
 
     void LateUpdate()
@@ -49,13 +49,13 @@ public class SmoothLookAtCsStage01 : MonoBehaviour
         if (lockX)
         {
             b4Euler = thisTransform.localEulerAngles;
-            b4Euler.x = dx;
+            b4Euler.x = lockedX;
             thisTransform.localEulerAngles = b4Euler;
         }
         if (lockY)
         {
             b4Euler = thisTransform.localEulerAngles;
-            b4Euler.y = dy;
+            b4Euler.y = lockedY;
             thisTransform.localEulerAngles = b4Euler;
         }
         else

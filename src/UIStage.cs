@@ -58,17 +58,17 @@ public class UIStage : UIStageMain
             everyPlayRecord.SetActive(true);
             everyPlayRecording.SetActive(false);
 
-            UISprite a1 = everyPlayRecord.GetComponent<UISprite>();
-            a1.color = new Color(1,1,1,1);
+            UISprite recordSprite = everyPlayRecord.GetComponent<UISprite>();
+            recordSprite.color = new Color(1,1,1,1);
 
-            UISprite a2 = everyPlayRecording.GetComponent<UISprite>();
-            a2.color = new Color(0, 0, 0, 0);
+            UISprite recordingSprite = everyPlayRecording.GetComponent<UISprite>();
+            recordingSprite.color = new Color(0, 0, 0, 0);
         } else {
-            UISprite a1 = everyPlayRecord.GetComponent<UISprite>();
-            a1.color = new Color(0,0,0,0);
+            UISprite recordSprite = everyPlayRecord.GetComponent<UISprite>();
+            recordSprite.color = new Color(0,0,0,0);
 
-            UISprite a2 = everyPlayRecording.GetComponent<UISprite>();
-            a2.color = new Color(1,1,1,1);
+            UISprite recordingSprite = everyPlayRecording.GetComponent<UISprite>();
+            recordingSprite.color = new Color(1,1,1,1);
 
             everyPlayRecord.SetActive(false);
             everyPlayRecording.SetActive(true);
@@ -180,11 +180,11 @@ public class UIStage : UIStageMain
 
     public void StartRecord()
     {
-        UISprite a1 = everyPlayRecord.GetComponent<UISprite>();
-        a1.color = new Color(0,0,0,0);
+        UISprite recordSprite = everyPlayRecord.GetComponent<UISprite>();
+        recordSprite.color = new Color(0,0,0,0);
 
-        UISprite a2 = everyPlayRecording.GetComponent<UISprite>();
-        a2.color = new Color(1,1,1,1);
+        UISprite recordingSprite = everyPlayRecording.GetComponent<UISprite>();
+        recordingSprite.color = new Color(1,1,1,1);
 
         everyPlayRecord.SetActive(false);
         everyPlayRecording.SetActive(true);
@@ -197,11 +197,11 @@ public class UIStage : UIStageMain
     public void StopRecord()
     {      
         PlayerPrefs.SetInt("isRecording", 0);
-        UISprite a1 = everyPlayRecord.GetComponent<UISprite>();
-        a1.color = new Color(1,1,1,1);
+        UISprite recordSprite = everyPlayRecord.GetComponent<UISprite>();
+        recordSprite.color = new Color(1,1,1,1);
 
-        UISprite a2 = everyPlayRecording.GetComponent<UISprite>();
-        a2.color = new Color(0,0,0,0);
+        UISprite recordingSprite = everyPlayRecording.GetComponent<UISprite>();
+        recordingSprite.color = new Color(0,0,0,0);
 
         everyPlayRecord.SetActive(true);
         everyPlayRecording.SetActive(false);
