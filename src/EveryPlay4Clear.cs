@@ -135,7 +135,6 @@ public class EveryPlay4Clear : MonoBehaviour {
     public void StartRecord()
     {
         Everyplay.StartRecording();   
-        return;
     }
 	
 	

@@ -5,7 +5,7 @@ public class NGUIRes : MonoBehaviour {
 	public Camera cam;
 	// Use this for initialization
 	void Start () {
-		UIRoot root = this.gameObject.GetComponent<UIRoot>();
+		UIRoot root = GetComponent<UIRoot>();
         root.manualHeight = 640;
         root.minimumHeight = 640;
         root.maximumHeight = 720;

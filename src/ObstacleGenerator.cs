@@ -135,7 +135,7 @@ public class ObstacleGenerator : MonoBehaviour {
 	    for(int i=0;i<obss.Length;i++){
 				obss[i] = Instantiate(pointItem) as GameObject;
 				obss[i].transform.position = transform.position +
-											Vector3.right * (float)(pointLine - 1) * SPOS +
+											Vector3.right * (pointLine - 1) * SPOS +
 											Vector3.up * 1f +
 											Vector3.forward * (i-5) * 10f;
 				obss[i].transform.parent = bucket;
@@ -150,7 +150,7 @@ public class ObstacleGenerator : MonoBehaviour {
 					}while(theOtherLine == exceptLine || theOtherLine == pointLine);
 					GameObject sItem = Instantiate(shieldItem) as GameObject;
 					sItem.transform.position = transform.position + 
-						Vector3.right * (float)(theOtherLine - 1) * SPOS +
+						Vector3.right * (theOtherLine - 1) * SPOS +
 						Vector3.up * 1f +
 						Vector3.forward * (i-5) * 10f;
 					sItem.transform.parent = bucket;

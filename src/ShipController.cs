@@ -183,7 +183,7 @@ public class ShipController : PlayerController
 
 
         // 생명력 변화
-        oldTime_ += 1f * Time.deltaTime;
+        oldTime_ += Time.deltaTime;
         if (isStop == false && PlayerPrefs.GetInt("StopGame") == 0)
         {
             // The cast truncates each frame's share; at 20 fps that is 5 points per frame, but at
@@ -318,7 +318,7 @@ public class ShipController : PlayerController
     /// </summary>
     public void AttackShip()
     {
-        if (onAttack != false)
+        if (onAttack)
             return;
         
         Debug.Log("AttackShip start");
@@ -335,10 +335,7 @@ public class ShipController : PlayerController
 
         if (gunEff)
         {
-            if (gunEff.isPlaying == true)
-                gunEff.Play();
-            else
-                gunEff.Play();
+            gunEff.Play();
         }
         yield return new WaitForSeconds(1f);
         gunEff.Stop();

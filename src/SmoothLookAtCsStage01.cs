@@ -41,8 +41,7 @@ public class SmoothLookAtCsStage01 : MonoBehaviour
             else
             {
                 // Points the camera's +forward axis at the target.
-                thisTransform.rotation = Quaternion.FromToRotation(Vector3.forward, (new Vector3(target.position.x, target.position.y, target.position.z) - thisTransform.position).normalized);
-                float distance = Vector3.Distance(target.position, thisTransform.position);
+                thisTransform.rotation = Quaternion.FromToRotation(Vector3.forward, (target.position - thisTransform.position).normalized);
             }
         }
 

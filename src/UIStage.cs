@@ -122,7 +122,7 @@ public class UIStage : UIStageMain
     public void SetEnergyNew(int count)
     {
         SetShield(count);
-        energyBarNew.value = (float)count/ (float)initLife_;
+        energyBarNew.value = (float)count / initLife_;
 
         if (sBarSprNew.gameObject.GetComponent<TweenAlpha>()) {
             Destroy(sBarSprNew.gameObject.GetComponent<TweenAlpha>());
@@ -138,7 +138,7 @@ public class UIStage : UIStageMain
 
     public void SetShield(int count)
     {
-        shieldBar.value = (float)count/(float)initLife_;
+        shieldBar.value = (float)count / initLife_;
 
         if (sBarSpr.gameObject.GetComponent<TweenAlpha>()) {
             Destroy(sBarSpr.gameObject.GetComponent<TweenAlpha>());
@@ -148,7 +148,7 @@ public class UIStage : UIStageMain
 
     public void SetEnergy(int count)
     {
-        energyBar.value = (float)count/(float)initLife_;
+        energyBar.value = (float)count / initLife_;
         if (eBarSpr.gameObject.GetComponent<TweenAlpha>()) {
             Destroy(eBarSpr.gameObject.GetComponent<TweenAlpha>());
         }
@@ -211,9 +211,7 @@ public class UIStage : UIStageMain
         Everyplay.SharedInstance.SetMetadata("pre", pre.text);
         Everyplay.SharedInstance.SetMetadata("post", post.text);
 
-        string currentScore = "" + PlayerPrefs.GetInt("Player Score");
-
-        Everyplay.SharedInstance.SetMetadata("myscore", " " + currentScore + " ");
+        Everyplay.SharedInstance.SetMetadata("myscore", " " + PlayerPrefs.GetInt("Player Score") + " ");
 
         Everyplay.StopRecording();
         Everyplay.PlayLastRecording();
