@@ -36,7 +36,7 @@ public class GenerateItemOnTrack : MonoBehaviour {
 				for(int i=0;i<obss.Length;i++){
 					int setItem = Random.Range(0, 20);
 					if(setItem<1) {
-						int otherW = 404;
+						int otherW;
 						// Rerolls until the lane differs from rW, waiting 0.02 s per roll.
 						do {
 							yield return new WaitForSeconds(0.02f);
@@ -49,7 +49,7 @@ public class GenerateItemOnTrack : MonoBehaviour {
 						sItem.transform.parent = map;
 					}
 					else if(setItem<2) {
-						int otherW = 404;
+						int otherW;
 						do {
 							yield return new WaitForSeconds(0.02f);
 							otherW = Random.Range(-1, 2);

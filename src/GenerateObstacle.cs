@@ -96,7 +96,6 @@ public class GenerateObstacle : MonoBehaviour {
 		int rnd = Random.Range(0, prefabObs.Length);
 		GameObject created = Instantiate(prefabObs[rnd]) as GameObject;
 		created.transform.position = transform.position;
-		created.transform.position += Vector3.right * 0;
 		created.transform.parent = bucket;
 		created.GetComponent<MoveForward>().map = this.GetComponent<ScrollMap>();
 		created.GetComponent<MoveForward>().speed = 0;

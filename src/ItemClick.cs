@@ -68,10 +68,6 @@ public class ItemClick : MonoBehaviour
     {
         setLanguage(index);
         foreach (Transform child in transform.parent) {
-            if (child == transform) {
-               
-            }
-
             uiLabelTmp = child.FindChild("Label").GetComponent<UILabel>();
             Debug.Log(uiLabelTmp.text);
             uiLabelTmp.color = new Color(0.8f,0.8f,0.8f);

@@ -36,8 +36,7 @@ public class ObstacleGenerator : MonoBehaviour {
 			yield return new WaitForSeconds(delay);
 			if(onGenerate){
 				if(HasEmptyLine()){
-					// This value is overwritten by the loop before it is read.
-					int setLine = 404;
+					int setLine;
 	                // Retries every 0.02 s until it picks a free lane. HasEmptyLine has already
 	                // confirmed that one exists, and lanes only become free in the meantime.
 	                do{
@@ -126,7 +125,7 @@ public class ObstacleGenerator : MonoBehaviour {
 	/// along forward.
 	/// </summary>
 	IEnumerator SetPointObs(int exceptLine){
-		int pointLine = 404;
+		int pointLine;
 		do{	
 			yield return new WaitForSeconds(0.02f);
 			pointLine = Random.Range(0, 3);
@@ -143,7 +142,7 @@ public class ObstacleGenerator : MonoBehaviour {
 		
 				// Each point item has a 1-in-20 chance of a shield beside it.
 				if(Random.Range(0, 20) < 1){
-					int theOtherLine = 404;
+					int theOtherLine;
 					do{
 						yield return new WaitForSeconds(0.02f);
 						theOtherLine = Random.Range(0, 3);
